@@ -153,10 +153,8 @@ namespace BackendAPI
             // Removed before starting so a coroutine finishing synchronously and calling back in
             // cannot take the same request twice.
             requestsQueue.RemoveFirst();
-            // StartCoroutine runs until the first yield before returning; if the send fails it
-            // runs to the end, clearing currentRequest and starting the next request, and only
-            // then is currentRequest set here to the finished coroutine, which blocks queue mode
-            // from that point on.
+            // StartCoroutine runs until the first yield before returning; every path of the
+            // coroutine yields at least once, so it is still running when stored here.
             currentRequest = coroutineObject.StartCoroutine(RequestCoroutine(nextRequest));
         }
 
@@ -277,7 +275,9 @@ namespace BackendAPI
             }
             else
             {
-                // Failure reported with code -1 and the literal body "failed".
+                // Failure reported with code -1 and the literal body "failed", a frame later so
+                // the coroutine is not over before StartCoroutine returns.
+                yield return null;
                 Response response = new Response
                 {
                     ResponseCode = -1,

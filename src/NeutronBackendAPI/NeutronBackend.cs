@@ -813,6 +813,7 @@ namespace NeutronBackendAPI
 
         private static void OnResponseLogOut(Request request, Response response)
         {
+            ((Backend)backendProvider).DropSession();
             OnResponse<NeutronRequestLogOut, LogOutRequest, LogOutResponse,
                 LogOutError>(request, response, pendingRequestsLogOut);
         }

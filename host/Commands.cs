@@ -1,0 +1,102 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace Host
+{
+    /// <summary>
+    /// A player's actions, one a line, as the host reads them; tests drive the game through the same calls.
+    /// </summary>
+    public static class Commands
+    {
+        public static string Run(string line)
+        {
+            var words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0) return "";
+            var arg = words.Length > 1 ? words[1] : null;
+            switch (words[0])
+            {
+                case "click":
+                    Find<Button>(arg).onClick.Invoke();
+                    Player.Frame();
+                    return "clicked " + arg;
+                case "toggle":
+                    Find<Toggle>(arg).isOn = words[2] == "on";
+                    Player.Frame();
+                    return arg + " " + words[2];
+                case "slider":
+                    Find<Slider>(arg).value = Number(words[2]);
+                    Player.Frame();
+                    return arg + " = " + words[2];
+                case "swipe":
+                    Swipe(arg == "left" ? -200f : 200f);
+                    return "swiped " + arg;
+                case "tap":
+                    Tap(words.Length > 2 ? new Vector2(Number(arg), Number(words[2])) : new Vector2(Screen.width / 2f, Screen.height / 2f));
+                    return "tapped";
+                case "key":
+                    Player.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
+                    return "pressed " + arg;
+                case "wait":
+                    Player.Run(Number(arg));
+                    return "waited " + arg + " s";
+                case "scene":
+                    SceneManager.LoadScene(arg);
+                    Player.Frame();
+                    Player.Frame();
+                    return "scene " + SceneManager.GetActiveScene().name;
+                case "show":
+                    return Show();
+            }
+            return "unknown command: " + words[0];
+        }
+
+        static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+
+        static T Find<T>(string name) where T : Component
+        {
+            var go = Player.Objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy && g.GetComponent<T>() != null);
+            if (go == null) throw new ArgumentException("no active " + typeof(T).Name + " named " + name);
+            return go.GetComponent<T>();
+        }
+
+        public static void Tap(Vector2 at)
+        {
+            Player.SetTouches(new Touch { position = at, phase = TouchPhase.Began });
+            Player.Frame();
+            Player.SetTouches(new Touch { position = at, phase = TouchPhase.Ended });
+            Player.Frame();
+            Player.SetTouches();
+        }
+
+        public static void Swipe(float dx)
+        {
+            var start = new Vector2(Screen.width / 2f, Screen.height / 2f);
+            Player.SetTouches(new Touch { position = start, phase = TouchPhase.Began });
+            Player.Frame();
+            Player.SetTouches(new Touch { position = start + new Vector2(dx, 0f), deltaPosition = new Vector2(dx, 0f), phase = TouchPhase.Moved });
+            Player.Frame();
+            Player.SetTouches(new Touch { position = start + new Vector2(dx, 0f), phase = TouchPhase.Ended });
+            Player.Frame();
+            Player.SetTouches();
+        }
+
+        static string Show()
+        {
+            var lines = "scene: " + SceneManager.GetActiveScene().name;
+            var game = GameController.Instance;
+            if (game != null)
+                lines += "\nmatch: " + (game.IsGameStarted ? game.IsPaused ? "paused" : "running" : "not running")
+                         + "\nline: " + game.peopleLineController.GetObjectsCountInTheLine();
+            var counters = UnityEngine.Object.FindObjectOfType<Counters>();
+            if (counters != null)
+                lines += "\nmeters: " + (int)counters.Meters + "\npoints: " + counters.Points + "\nkids: " + counters.Kids + "\ncoins: " + counters.CollectedCoins;
+            lines += "\ncurrency: " + UserData.Currency;
+            var panels = Player.Objects.Where(g => g.activeInHierarchy && (g.name.StartsWith("Panel") || g.name.StartsWith("Popup"))).Select(g => g.name);
+            return lines + "\nopen: " + string.Join(", ", panels);
+        }
+    }
+}

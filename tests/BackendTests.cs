@@ -10,7 +10,6 @@ using UnityEngine;
 using Xunit;
 
 // Jobs B1-B8: the backend client (NeutronBackend over Backend) against the server stand-in.
-[Collection("Engine")]
 public class BackendTests : IDisposable
 {
     // One call's answer: the parsed response, or the error.

@@ -2,6 +2,8 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 public class UserDataTests
 {
     static void Start(string prefs)

@@ -11,7 +11,7 @@ namespace DG.Tweening
         public List<Vector3> wps = new List<Vector3>();
         public UnityEvent onComplete = new UnityEvent();
 
-        private Tween tween;
+        [System.NonSerialized] private Tween tween;
 
         private void Awake() => GetTween();
 
@@ -19,30 +19,41 @@ namespace DG.Tweening
         public Tween GetTween()
         {
             if (tween == null || tween.killed)
-            {
-                var points = new List<Vector3> { transform.position };
-                points.AddRange(wps);
-                tween = DOTween.Add(new PathTween(transform, points.ToArray())
+                tween = DOTween.Add(new PathTween(this)
                 {
                     duration = duration, ease = Ease.Linear, target = transform, paused = true, autoKill = false,
-                    onComplete = () => this.onComplete?.Invoke()
+                    onComplete = () => onComplete?.Invoke()
                 });
-            }
             return tween;
         }
 
         public void DORestart() => GetTween().Restart();
     }
 
+    // The path starts where the object is when it first plays; every restart goes back there.
     internal sealed class PathTween : Tween
     {
-        internal readonly Vector3[] points;
-        private readonly Transform mover;
+        private readonly DOTweenPath owner;
+        private Vector3? origin;
+        private Vector3[] points;
         private int lastWaypoint;
 
-        internal PathTween(Transform mover, Vector3[] points) { this.mover = mover; this.points = points; }
+        internal PathTween(DOTweenPath owner) => this.owner = owner;
 
-        internal override void Startup() => lastWaypoint = -1;
+        internal Vector3[] Points()
+        {
+            var list = new List<Vector3> { origin ?? owner.transform.position };
+            list.AddRange(owner.wps);
+            return list.ToArray();
+        }
+
+        internal override void Startup()
+        {
+            lastWaypoint = -1;
+            if (TargetDestroyed) return;
+            origin ??= owner.transform.position;
+            points = Points();
+        }
 
         internal override void Render(float local)
         {
@@ -60,7 +71,7 @@ namespace DG.Tweening
                 pos = DOTween.Lerp(points[i - 1], points[i], seg > 0 ? along / seg : 1);
                 break;
             }
-            mover.position = pos;
+            owner.transform.position = pos;
             while (lastWaypoint < reached) onWaypointChange?.Invoke(++lastWaypoint);
         }
     }

@@ -18,7 +18,7 @@ namespace DG.Tweening
         public static T OnWaypointChange<T>(this T t, TweenCallback<int> action) where T : Tween { t.onWaypointChange = action; return t; }
 
         public static Vector3[] PathGetDrawPoints(this Tween t, int subdivisionsXSegment)
-            => t is PathTween p ? (Vector3[])p.points.Clone() : new Vector3[0];
+            => t is PathTween p ? p.Points() : new Vector3[0];
     }
 
     public static class ShortcutExtensions

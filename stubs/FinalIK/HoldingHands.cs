@@ -26,7 +26,8 @@ namespace RootMotion.Demos
         }
 
         // The meeting point lies between the two hand bones (crossFade 0: at the right hand, 1: at the left hand);
-        // each hand moves to it by its effector's position weight while its IK is enabled.
+        // the rig eases toward it (a rig its owner moves drifts back); each hand moves to it by its effector's
+        // position weight while its IK is enabled.
         private void LateUpdate()
         {
             if (rightHandChar == null || leftHandChar == null) return;
@@ -34,7 +35,7 @@ namespace RootMotion.Demos
             Transform left = FindBone(leftHandChar.transform, "L Hand");
             if (right == null || left == null) return;
             Vector3 point = Vector3.LerpUnclamped(right.position, left.position, crossFade);
-            transform.position = point;
+            transform.position = Vector3.Lerp(transform.position, point, Time.deltaTime * 10f);
             if (rightHandTarget != null) rightHandTarget.position = point;
             if (leftHandTarget != null) leftHandTarget.position = point;
             Reach(rightHandChar, rightHandChar.solver.rightHandEffector, right, point);

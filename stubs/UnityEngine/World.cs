@@ -180,7 +180,7 @@ namespace UnityEngine
             if (parent != null) clone.transform.SetParent(parent, false);
             if (position.HasValue) clone.transform.position = position.Value;
             if (rotation.HasValue) clone.transform.rotation = rotation.Value;
-            foreach (var pair in map)
+            foreach (var pair in map.ToList())
                 if (pair.Key is Component c && !(c is Transform)) CopyFields(c, pair.Value, map, c.GetType().Assembly == typeof(World).Assembly);
             if (SuspendWake == 0 && clone.InWorld)
                 foreach (var t in clone.transform.Subtree().ToList())

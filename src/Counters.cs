@@ -151,7 +151,7 @@ public class Counters : MonoBehaviour
 
     /// <summary>
     /// Distance grows only while the line has kids. Each second it adds metersAddValue times the
-    /// speed factor, so a factor of 1.5 adds 1.5 m.
+    /// speed factor, so a factor of 1.5 adds 1.5 m, and pointsAddValue per kid to the points target.
     /// </summary>
     private IEnumerator CoroutineCountMetersAndPoints()
     {
@@ -161,6 +161,7 @@ public class Counters : MonoBehaviour
             if (Kids > 0)
             {
                 Meters += metersAddValue * multipler;
+                targetPoints += pointsAddValue * Kids;
                 // Pulses the counter up, then back down after the first tween ends.
                 metersTransform.DOScale(scaleTo, scaleDuration);
                 metersTransform.DOScale(1, scaleDuration).SetDelay(scaleDuration);

@@ -19,6 +19,7 @@ public class LoadingSceneLogic : MonoBehaviour
 
     private void Start()
     {
+        StartCoroutine(CoroutineRotateTexts());
         if (!string.IsNullOrEmpty(MenuSceneName))
         {
             // Loading additively keeps this loading scene alive until the menu scene reports

@@ -72,7 +72,11 @@ namespace DG.Tweening
                 break;
             }
             owner.transform.position = pos;
-            while (lastWaypoint < reached) onWaypointChange?.Invoke(++lastWaypoint);
+            while (lastWaypoint < reached)
+            {
+                lastWaypoint++;
+                onWaypointChange?.Invoke(lastWaypoint);
+            }
         }
     }
 }

@@ -221,7 +221,7 @@ namespace UnityEngine
             for (var t = source.GetType(); t != null && !engineBases.Contains(t); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsInitOnly || f.IsNotSerialized) continue;
+                    if (f.IsInitOnly && target is Object || f.IsNotSerialized) continue;
                     if (!allFields && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
                     if (!allFields && !Serializable(f.FieldType)) continue;
                     f.SetValue(target, CopyValue(f.GetValue(source), map));

@@ -221,7 +221,7 @@ namespace UnityEngine
             for (var t = source.GetType(); t != null && !engineBases.Contains(t); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsInitOnly && target is Object || f.IsNotSerialized) continue;
+                    if (f.IsInitOnly && target is Object || f.IsDefined(typeof(NonSerializedAttribute))) continue;
                     if (!allFields && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
                     if (!allFields && !Serializable(f.FieldType)) continue;
                     f.SetValue(target, CopyValue(f.GetValue(source), map));
@@ -233,7 +233,7 @@ namespace UnityEngine
             if (t.IsArray) return Serializable(t.GetElementType());
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serializable(t.GetGenericArguments()[0]);
             return t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)
-                   || t.IsValueType && t.Assembly == typeof(World).Assembly || t.IsSerializable && !t.IsGenericType && !typeof(Delegate).IsAssignableFrom(t);
+                   || t.IsValueType && t.Assembly == typeof(World).Assembly || t.IsDefined(typeof(SerializableAttribute), false) && !t.IsGenericType && !typeof(Delegate).IsAssignableFrom(t);
         }
 
         static object CopyValue(object value, Dictionary<object, object> map)
@@ -253,7 +253,7 @@ namespace UnityEngine
                     return list;
             }
             var type = value.GetType();
-            if (type.IsValueType || typeof(Delegate).IsAssignableFrom(type) || !(type.IsSerializable || type.Assembly == typeof(World).Assembly)) return value;
+            if (type.IsValueType || typeof(Delegate).IsAssignableFrom(type) || !(type.IsDefined(typeof(SerializableAttribute), false) || type.Assembly == typeof(World).Assembly)) return value;
             if (map.TryGetValue(value, out var done)) return done;
             var copy = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
             map[value] = copy;

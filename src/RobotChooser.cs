@@ -47,7 +47,7 @@ public class RobotChooser : MonoBehaviour
         {
             active = true;
             // 0.7 s is also how long the initial change waits before showing the robot.
-            animateDissolve = RobotList[currentRobotIndex].GetComponentInChildren<AnimateDissolve>();
+            animateDissolve = RobotList[currentRobotIndex].GetComponentInChildren<AnimateDissolve>(true);
             animateDissolve.FadeTime = 0.7f;
             SetButtons();
             // initial keeps the index and skips SetButtons, which was just called above.
@@ -134,7 +134,7 @@ public class RobotChooser : MonoBehaviour
                 }
             }
         }
-        animateDissolve = RobotList[currentRobotIndex].GetComponentInChildren<AnimateDissolve>();
+        animateDissolve = RobotList[currentRobotIndex].GetComponentInChildren<AnimateDissolve>(true);
         if (!initial)
         {
             SetButtons();
@@ -172,7 +172,7 @@ public class RobotChooser : MonoBehaviour
         {
             // Scrambles digits toward the price over 1 s. robotPrices needs an entry for every
             // unowned robot.
-            buyButton.GetComponentInChildren<TextMeshProUGUI>().DOText(robotPrices[currentRobotIndex].ToString(), 1, true, ScrambleMode.Numerals);
+            buyButton.GetComponentInChildren<TextMeshProUGUI>(true).DOText(robotPrices[currentRobotIndex].ToString(), 1, true, ScrambleMode.Numerals);
             buyButton.gameObject.SetActive(true);
             if (UserData.Currency >= robotPrices[currentRobotIndex])
             {

@@ -20,7 +20,9 @@ namespace Host
             switch (words[0])
             {
                 case "click":
-                    Find<Button>(arg).onClick.Invoke();
+                    var button = Find<Button>(arg);
+                    if (!button.interactable) return arg + " is disabled";
+                    button.onClick.Invoke();
                     Player.Frame();
                     return "clicked " + arg;
                 case "toggle":
@@ -95,7 +97,11 @@ namespace Host
             if (counters != null)
                 lines += "\nmeters: " + (int)counters.Meters + "\npoints: " + counters.Points + "\nkids: " + counters.Kids + "\ncoins: " + counters.CollectedCoins;
             lines += "\ncurrency: " + UserData.Currency;
-            var panels = Player.Objects.Where(g => g.activeInHierarchy && (g.name.StartsWith("Panel") || g.name.StartsWith("Popup"))).Select(g => g.name);
+            if (game != null && game.IsGameStarted) // where to tap an obstacle: its screen point
+                lines += "\nobstacles at: " + string.Join(", ", Shooter.Instance.ObstaclesOnScene.Select(o => Camera.main.WorldToScreenPoint(o.transform.position)).Where(p => p.z > 0).Select(p => FormattableString.Invariant($"{p.x:F0} {p.y:F0}")));
+            // The menu hides a popup by moving it twice the screen height off (MenuManager's moveBack) rather than deactivating it.
+            var panels = Player.Objects.Where(g => g.activeInHierarchy && (g.name.StartsWith("Panel") || g.name.StartsWith("Popup"))
+                && !(g.transform is RectTransform r && Math.Abs(r.anchoredPosition.y) >= 2 * Screen.height)).Select(g => g.name);
             return lines + "\nopen: " + string.Join(", ", panels);
         }
     }

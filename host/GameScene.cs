@@ -44,8 +44,9 @@ namespace Host
             new GameObject("EventSystem").AddComponent<EventSystem>();
             new GameObject("Ads").AddComponent<Ads>();
             var sound = new GameObject("Sounds").AddComponent<PlaySound>();
+            AudioSource Source() { var s = sound.gameObject.AddComponent<AudioSource>(); s.clip = new AudioClip(); return s; } // a blank clip
             foreach (var f in typeof(PlaySound).GetFields(BindingFlags.Public | BindingFlags.Instance))
-                f.SetValue(sound, f.FieldType.IsArray ? new[] { sound.gameObject.AddComponent<AudioSource>() } : sound.gameObject.AddComponent<AudioSource>());
+                f.SetValue(sound, f.FieldType.IsArray ? new[] { Source() } : Source());
             var music = new GameObject("Music").AddComponent<BackgroundMusicManager>();
             music.BackgroundMusic = music.gameObject.AddComponent<AudioSource>();
 
@@ -174,6 +175,7 @@ namespace Host
             var settingsPopup = Slide(Ui("PopupSettings", canvas));
             var settings = settingsPopup.gameObject.AddComponent<SettingsManager>();
             (settings.VideoQuality, settings.AudioVolume) = (Ui<Slider>("VideoQuality", settingsPopup), Ui<Slider>("AudioVolume", settingsPopup));
+            settings.AudioVolume.onValueChanged.AddListener(_ => settings.SetAudio());
             (settings.MusicOn, settings.MusicOff) = (Ui("MusicOn", settingsPopup).gameObject, Ui("MusicOff", settingsPopup).gameObject);
             (settings.MusicEffectsOn, settings.MusicEffectsOff) = (Ui("MusicEffectsOn", settingsPopup).gameObject, Ui("MusicEffectsOff", settingsPopup).gameObject);
             settings.BackgroundMusic = Switch("BackgroundMusic", settingsPopup, settings.MusicOn, settings.MusicOff, settings.SetBackgroundMusicOn, settings.SetBackgroundMusicOff);
@@ -194,6 +196,7 @@ namespace Host
             var info = Ui<PopUpInfoScript>("PopupInfo", canvas);
             (info.LoaderPanel, info.ConfirmAndCloseButton, info.InfoText) = (Ui("LoaderPanel", info.transform).gameObject, Btn("ConfirmAndClose", info.transform, info.HidePopUp).gameObject, Ui<Text>("InfoText", info.transform));
             info.gameObject.SetActive(false);
+            exitPopup.gameObject.SetActive(false);
 
             Set(menu, "upperBorder", upper, "lowerBorder", Ui("LowerBorder", canvas), "ButtonPause", pause, "ButtonContinue", resume,
                 "ButtonReload", Button("Reload", menu.OnReloadClicked), "ButtonLeaderboard", Button("Leaderboard", menu.OnLeaderboardClicked),
@@ -242,7 +245,7 @@ namespace Host
                 "weaponChargingTutorial", Step(tutorial, TutorialSceneType.WeaponChargingTutorial, Direction.tap));
         }
 
-        // A kid or a robot: a body holding hands, pushed off when hit.
+        // A kid or a robot: a body holding hands.
         static GameObject Character(string name)
         {
             var body = Player.MakePrefab(name);
@@ -255,17 +258,18 @@ namespace Host
             body.AddComponent<Animator>();
             body.AddComponent<AnimationSpeedUpdater>();
             body.AddComponent<CinemachineImpulseSource>();
-            var detection = body.AddComponent<RobotDetection>();
-            (detection.forceBackPowerMinimum, detection.forceBackPowerMaximum) = (V(-2, 3, -4), V(2, 5, -2));
-            (detection.torqueBackPowerMinimum, detection.torqueBackPowerMaximum) = (V(-1, -1, -1), V(1, 1, 1));
-            Player.SetField(detection, "launchScreenParticleOnHit", true);
             return body;
         }
 
+        // A kid is knocked out of the line when hit (RobotDetection).
         static GameObject Kid()
         {
             var kid = Character(TagsAndNamesHolder.GRANDMA);
             kid.AddComponent<ConstantSpeed>().MinimumSpeed = V(0, 0, -5);
+            var detection = kid.AddComponent<RobotDetection>();
+            (detection.forceBackPowerMinimum, detection.forceBackPowerMaximum) = (V(-2, 3, -4), V(2, 5, -2));
+            (detection.torqueBackPowerMinimum, detection.torqueBackPowerMaximum) = (V(-1, -1, -1), V(1, 1, 1));
+            Player.SetField(detection, "launchScreenParticleOnHit", true);
             return kid;
         }
 
@@ -274,6 +278,7 @@ namespace Host
         {
             var robot = Character("Robot" + i);
             robot.GetComponent<Rigidbody>().isKinematic = true;
+            robot.AddComponent<RobotCollision>(); // takes in free kids and coins; obstacles do not knock it out
             Go("Head", robot.transform, V(0, 2, 0), TagsAndNamesHolder.HEAD);
             Go("Ankle", robot.transform, V(0, 0.1f, 0), TagsAndNamesHolder.ANKLE);
             var slider = Go("ReloadSlider", robot.transform, V(0.5f, 2, 0), TagsAndNamesHolder.RELOAD_SLIDER);

@@ -58,8 +58,8 @@ public class LaserLauncher : Weapon, IExplodable
         // The ray maker is placed before it is activated so it never appears for a frame at its
         // previous position.
         laserRayMaker.position = sourcePosition;
-        laserRayMaker.GetComponent<LaserAutoAim>().Launch(sourcePosition, destination.transform, speed);
         laserRayMaker.gameObject.SetActive(true);
+        laserRayMaker.GetComponent<LaserAutoAim>().Launch(sourcePosition, destination.transform, speed);
         PlaySound.Instance.PlayRandomLaserWeaponSound();
     }
 

@@ -61,7 +61,6 @@ namespace UnityEngine
     {
         public static int level = 2;
         public static int GetQualityLevel() => level;
-        public static void SetQualityLevel(int index) => level = index;
     }
 
     public static class Debug

@@ -78,8 +78,6 @@ namespace UnityEngine
     {
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
-        public bool loop { get; set; }
-        public bool mute { get; set; }
         public bool isPlaying { get; private set; }
         public AudioClip lastOneShot { get; private set; }
         public void Play() => isPlaying = true;
@@ -99,7 +97,6 @@ namespace UnityEngine
     {
         float duration = 1f;
         public bool isPlaying { get; private set; }
-        public int emitted { get; private set; }
         public MainModule main => new MainModule(this);
 
         public struct MainModule
@@ -111,8 +108,6 @@ namespace UnityEngine
 
         public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;
-        public void Clear() => emitted = 0;
-        public void Emit(int count) => emitted += count;
     }
 
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }

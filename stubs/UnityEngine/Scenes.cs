@@ -15,9 +15,6 @@ namespace UnityEngine.SceneManagement
         public int buildIndex { get; internal set; }
         public bool IsValid() => handle != 0;
         public bool isLoaded => SceneManager.loaded.Contains(this);
-        public GameObject[] GetRootGameObjects() =>
-            RootsOf(this);
-        static GameObject[] RootsOf(Scene s) => World.Objects.Where(g => g.transform.parent == null && g.scene == s).ToArray();
         public static bool operator ==(Scene a, Scene b) => a.handle == b.handle;
         public static bool operator !=(Scene a, Scene b) => a.handle != b.handle;
         public override bool Equals(object o) => o is Scene s && s == this;
@@ -33,7 +30,6 @@ namespace UnityEngine.SceneManagement
         static int nextHandle = 1;
 
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
-        public static int sceneCount => loaded.Count;
 
         internal static void Clear()
         {
@@ -50,8 +46,6 @@ namespace UnityEngine.SceneManagement
             active = scene;
             return true;
         }
-        public static Scene GetSceneByName(string name) => loaded.FirstOrDefault(s => s.name == name);
-        public static Scene GetSceneAt(int index) => loaded[index];
 
         static int IndexOf(string name)
         {

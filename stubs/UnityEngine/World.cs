@@ -96,8 +96,6 @@ namespace UnityEngine
             return methods[(type, name)] = m;
         }
 
-        internal static bool Has(MonoBehaviour mb, string name) => Method(mb.GetType(), name) != null;
-
         internal static void Send(MonoBehaviour mb, string name, object arg = null)
         {
             var m = Method(mb.GetType(), name);

@@ -9,7 +9,6 @@ namespace UnityEngine
     {
         public float alpha { get; set; } = 1f;
         public bool interactable { get; set; } = true;
-        public bool blocksRaycasts { get; set; } = true;
     }
 }
 
@@ -19,17 +18,15 @@ namespace UnityEngine.EventSystems
 
     public class EventSystem : UIBehaviour
     {
-        internal static bool pointerOverUI;
         public static EventSystem current { get; set; }
         void OnEnable() => current = this;
-        public bool IsPointerOverGameObject() => pointerOverUI;
-        public bool IsPointerOverGameObject(int pointerId) => pointerOverUI;
+        // The host presses buttons by name, so a touch is never over a UI element.
+        public bool IsPointerOverGameObject(int pointerId) => false;
     }
 
     public class PointerEventData
     {
         public Vector2 position { get; set; }
-        public Vector2 delta { get; set; }
     }
 
     public interface IEventSystemHandler { }

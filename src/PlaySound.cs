@@ -47,7 +47,7 @@ public class PlaySound : MonoBehaviour
         Instance = this;
         // A missing key reads as 1, so effects start on. Any stored value other than 1 turns them
         // off.
-        AreEffectsOn = ToBool(PlayerPrefs.GetInt("AreSoundEffectsOn", 1));
+        AreEffectsOn = ToBool(PlayerPrefs.GetInt("MusicEffects", 1));
     }
 
     /// <summary>

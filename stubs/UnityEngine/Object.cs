@@ -44,8 +44,7 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
         public static T[] FindObjectsOfType<T>() where T : Object =>
-            World.Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Component>()).Cast<object>()
-                .Concat(World.Objects.Where(g => g.activeInHierarchy)).OfType<T>().ToArray();
+            World.Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
     }
 
     public sealed class GameObject : Object
@@ -88,16 +87,6 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type type)
         {
-            if (typeof(Transform).IsAssignableFrom(type))
-            {
-                if (transform.GetType() == type) return transform;
-                var old = transform;
-                transform = (Transform)Activator.CreateInstance(type);
-                transform.gameObject = this;
-                transform.CopyFrom(old);
-                components[components.IndexOf(old)] = transform;
-                return transform;
-            }
             var c = (Component)Activator.CreateInstance(type);
             c.gameObject = this;
             components.Add(c);

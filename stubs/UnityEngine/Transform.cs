@@ -14,15 +14,6 @@ namespace UnityEngine
         public Quaternion localRotation { get; set; } = Quaternion.identity;
         public Vector3 localScale { get; set; } = Vector3.one;
 
-        internal virtual void CopyFrom(Transform t)
-        {
-            localPosition = t.localPosition; localRotation = t.localRotation; localScale = t.localScale;
-            parentTransform = t.parentTransform;
-            if (parentTransform != null) parentTransform.children[parentTransform.children.IndexOf(t)] = this;
-            children.AddRange(t.children);
-            foreach (var c in children) c.parentTransform = this;
-        }
-
         public Transform parent { get => parentTransform; set => SetParent(value, true); }
         public Transform root => parentTransform == null ? this : parentTransform.root;
         public Transform GetChild(int index) => children[index];

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using Host;
 using UnityEngine;
@@ -7,19 +5,8 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 // Jobs G1-G3 and G15: the host's scenes, started and driven as a player would.
-public class HostTests : IDisposable
+public class HostTests : GameSceneTest
 {
-    readonly string prefs = Path.Combine(Path.GetTempPath(), "host-tests-" + Guid.NewGuid().ToString("N") + ".prefs");
-
-    public HostTests()
-    {
-        UnityEngine.Random.InitState(1);
-        Scenes.Start(prefs);
-    }
-
-    public void Dispose() => File.Delete(prefs);
-
-    static void Run(params string[] lines) { foreach (var line in lines) Commands.Run(line); }
     static Transform Find(string name) => GameObject.Find(name).transform;
     static float Y(string name) => ((RectTransform)Find(name)).anchoredPosition.y;
     static PeopleLineController Line => GameController.Instance.peopleLineController;
@@ -42,7 +29,7 @@ public class HostTests : IDisposable
         PlayerPrefs.SetInt("currency", 1234);
         PlayerPrefs.SetInt("BackgroundMusic", 0);
         PlayerPrefs.Save();
-        Scenes.Start(prefs);
+        Scenes.Start(Prefs);
         Assert.Equal(1234, UserData.Currency);
         Assert.False(BackgroundMusicManager.Instance.IsBackgroundMusicOn());
     }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Host;
 using TMPro;
@@ -10,19 +9,8 @@ using Xunit;
 using static TagsAndNamesHolder;
 
 // Jobs G4-G9: a match in the host's game scene, played as a player would; then the rules they rest on.
-public class MatchTests : IDisposable
+public class MatchTests : GameSceneTest
 {
-    readonly string prefs = Path.Combine(Path.GetTempPath(), "match-tests-" + Guid.NewGuid().ToString("N") + ".prefs");
-
-    public MatchTests()
-    {
-        UnityEngine.Random.InitState(1);
-        Scenes.Start(prefs);
-    }
-
-    public void Dispose() => File.Delete(prefs);
-
-    static void Run(params string[] lines) { foreach (var line in lines) Commands.Run(line); }
     static PeopleLineController Line => GameController.Instance.peopleLineController;
     static GameObject Robot => Line.GetMoreImportantObject();
     static List<GameObject> Obstacles => Shooter.Instance.ObstaclesOnScene;
@@ -153,7 +141,7 @@ public class MatchTests : IDisposable
         TapOn(target);
         Assert.Contains(target, Obstacles);
 
-        Scenes.Start(prefs);
+        Scenes.Start(Prefs);
         Assert.Equal(paid, UserData.Currency);
     }
 
@@ -165,7 +153,7 @@ public class MatchTests : IDisposable
         Run("wait 9");
         Assert.Equal(Vector3.zero, GameObject.Find("X2").transform.localScale);
 
-        Scenes.Start(prefs);
+        Scenes.Start(Prefs);
         MisaTia.Ads.Instance.adReady = MisaTia.Ads.Instance.rewardedVideoCompletes = true;
         Run("click Play");
         Assert.True(Ended());

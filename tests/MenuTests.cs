@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using Host;
 using UnityEngine;
@@ -7,19 +5,8 @@ using UnityEngine.UI;
 using Xunit;
 
 // Jobs G10-G14: the menu of the host's game scene, driven as a player would.
-public class MenuTests : IDisposable
+public class MenuTests : GameSceneTest
 {
-    readonly string prefs = Path.Combine(Path.GetTempPath(), "menu-tests-" + Guid.NewGuid().ToString("N") + ".prefs");
-
-    public MenuTests()
-    {
-        UnityEngine.Random.InitState(1);
-        Scenes.Start(prefs);
-    }
-
-    public void Dispose() => File.Delete(prefs);
-
-    static void Run(params string[] lines) { foreach (var line in lines) Commands.Run(line); }
     static string Open() => Commands.Run("show").Split("\nopen: ").Last();
     static GameObject Get(string name) => Player.Objects.First(g => g.name == name);
     static float Y(string name) => ((RectTransform)Get(name).transform).anchoredPosition.y;
@@ -76,7 +63,7 @@ public class MenuTests : IDisposable
         Run("click Apply", "wait 0.5");
         Assert.DoesNotContain("PopupSettings", Open());
 
-        Scenes.Start(prefs);
+        Scenes.Start(Prefs);
         Assert.False(BackgroundMusicManager.Instance.IsBackgroundMusicOn());
         Assert.True(Get("MusicOff").activeSelf && !Get("MusicOn").activeSelf);
         Assert.False(PlaySound.Instance.AreEffectsOn);

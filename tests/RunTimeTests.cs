@@ -1,22 +1,12 @@
-using System;
-using System.IO;
 using System.Linq;
 using Host;
 using UnityEngine;
 using Xunit;
 
 // The game's own run-time parts in the host's game scene: pools, weighted pool choice, speed-up and the road queue.
-public class RunTimeTests : IDisposable
+public class RunTimeTests : GameSceneTest
 {
-    readonly string prefs = Path.Combine(Path.GetTempPath(), "runtime-tests-" + Guid.NewGuid().ToString("N") + ".prefs");
-
-    public RunTimeTests()
-    {
-        UnityEngine.Random.InitState(3);
-        Scenes.Start(prefs);
-    }
-
-    public void Dispose() => File.Delete(prefs);
+    public RunTimeTests() : base(3) { }
 
     static ConnectPools Connect(params (string name, int chance)[] pools)
     {

@@ -57,7 +57,12 @@ namespace UnityEngine
         {
             var list = pendingWake.ToList();
             pendingWake.Clear();
-            foreach (var go in list)
+            WakeAll(list);
+        }
+
+        static void WakeAll(IEnumerable<GameObject> objects)
+        {
+            foreach (var go in objects)
                 if (go.InWorld && go.activeInHierarchy)
                     foreach (var mb in go.components.OfType<MonoBehaviour>().ToList()) Wake(mb);
         }
@@ -180,10 +185,7 @@ namespace UnityEngine
             if (rotation.HasValue) clone.transform.rotation = rotation.Value;
             foreach (var pair in map.ToList())
                 if (pair.Key is Component c && !(c is Transform)) CopyFields(c, pair.Value, map, c.GetType().Assembly == typeof(World).Assembly);
-            if (SuspendWake == 0 && clone.InWorld)
-                foreach (var t in clone.transform.Subtree().ToList())
-                    if (t.gameObject.activeInHierarchy)
-                        foreach (var mb in t.gameObject.components.OfType<MonoBehaviour>().ToList()) Wake(mb);
+            if (SuspendWake == 0) WakeAll(clone.transform.Subtree().Select(t => t.gameObject).ToList());
             return (Object)map[original];
         }
 

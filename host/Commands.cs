@@ -1,6 +1,9 @@
 using System;
+using System.Collections;
 using System.Globalization;
 using System.Linq;
+using RootMotion.Demos;
+using RootMotion.FinalIK;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -86,6 +89,10 @@ namespace Host
             Player.SetTouches();
         }
 
+        static string X(Transform t) => t.position.x.ToString("F1", CultureInfo.InvariantCulture);
+
+        static string Xs(IEnumerable transforms) => string.Join(", ", transforms.Cast<Transform>().Select(X));
+
         static string Show()
         {
             var lines = "scene: " + SceneManager.GetActiveScene().name;
@@ -93,6 +100,20 @@ namespace Host
             if (game != null)
                 lines += "\nmatch: " + (game.IsGameStarted ? game.IsPaused ? "paused" : "running" : "not running")
                          + "\nline: " + game.peopleLineController.GetObjectsCountInTheLine();
+            if (game != null) // the line's members left to right, the robot marked
+                lines += "\nline at: " + string.Join(", ", Player.Objects.Select(g => (g, at: game.peopleLineController.GetPositionInTheLine(g))).Where(p => p.at > 0)
+                    .OrderBy(p => p.at).Select(p => X(p.g.transform) + (p.g == game.peopleLineController.GetMoreImportantObject() ? " robot" : "")));
+            var chain = UnityEngine.Object.FindObjectOfType<Controller>();
+            if (chain != null) // each side nearest the robot first
+                lines += "\nrobot at: " + X(chain.Robot) + "\ngrandmas at: left " + Xs(chain.GrandmasLeftHand) + "; right " + Xs(chain.GrandmasRightHand);
+            var brivilio = UnityEngine.Object.FindObjectOfType<BrivilioController>();
+            if (brivilio != null) // grandmas numbered as they came; each HoldingHands rig as its right-hand and left-hand character
+            {
+                var grandmas = GameObject.Find("GrandmaKids").transform.Cast<Transform>().ToList();
+                string Who(FullBodyBipedIK ik) => ik.transform == brivilio.Robot ? "robot" : "grandma " + (grandmas.IndexOf(ik.transform) + 1);
+                lines += "\nrobot at: " + X(brivilio.Robot) + "\ngrandmas at: " + Xs(grandmas)
+                    + "\nhands: " + string.Join(", ", UnityEngine.Object.FindObjectsOfType<HoldingHands>().Select(h => Who(h.rightHandChar) + " - " + Who(h.leftHandChar)));
+            }
             var counters = UnityEngine.Object.FindObjectOfType<Counters>();
             if (counters != null)
                 lines += "\nmeters: " + (int)counters.Meters + "\npoints: " + counters.Points + "\nkids: " + counters.Kids + "\ncoins: " + counters.CollectedCoins;

@@ -75,7 +75,7 @@ namespace Host
             var rocketPrefab = Prefab("Rocket", typeof(RocketAutoAim));
             var rocket = Weapon<RocketLauncher>("Rocket", weapons, false);
             var demoRocket = DemoPath("DemoRocket", rocket.transform, rocket.DemoExplode, rocket.DisableDemoRocket);
-            Set(rocket, "rocketPrefab", rocketPrefab, "speed", 30f, "rocketPool", Connect(Go("Rockets", rocket.transform), "Rocket"), "demonstrationRocket", demoRocket, "yOffset", 1f);
+            Set(rocket, "rocketPrefab", rocketPrefab, "speed", 30f, "rocketPool", Connect(Go("Rockets", rocket.transform), "Rocket", 3f), "demonstrationRocket", demoRocket, "yOffset", 1f);
             var force = Weapon<ForceField>("ForceField", weapons, true);
             Add<ParticleSystem>("Impact", force.transform);
             Set(force, "forceMultipler", 600f, "slowMotionTimeInSeconds", 1f, "demonstrationImpact", Add<ParticleSystem>("DemoImpact", force.transform));
@@ -87,7 +87,7 @@ namespace Host
             Set(shield, "demonstartionShield", Add<ParticleSystem>("DemoShield", shield.transform), "yOffset", 1f);
             var multi = Weapon<MultiRocketLauncher>("MultiRocket", weapons, true);
             var strikes = new[] { Go("StrikePoint0", multi.transform, V(-3, 0, 25)).transform, Go("StrikePoint1", multi.transform, V(3, 0, 25)).transform };
-            Set(multi, "fakeStrikePoints", strikes, "speed", 30f, "rocketPool", Connect(Go("Rockets", multi.transform), "MultiRocket"), "yOffset", 3f);
+            Set(multi, "fakeStrikePoints", strikes, "speed", 30f, "rocketPool", Connect(Go("Rockets", multi.transform), "MultiRocket", 3f), "yOffset", 3f);
             var laser = Weapon<LaserLauncher>("Laser", weapons, false);
             var demoRay = DemoPath("DemoRay", laser.transform, laser.DisableDemoRay);
             Set(laser, "objectsToDestroy", 3, "speed", 40f, "laserRayMaker", Add<LaserAutoAim>("LaserRay", laser.transform).transform, "demonstrationRay", demoRay, "yOffset", 1f);
@@ -101,8 +101,8 @@ namespace Host
             Pool<ObjectPool>(pools, "Obstacle", Prefab("Obstacle", typeof(Rigidbody), typeof(BoxCollider)), 10, true);
             Pool<ObjectPool>(pools, "Coin", Coin(), 5, true);
             Pool<ObjectPool>(pools, "Explosion", Prefab("Explosion", typeof(ParticleSystem)), 5, true);
-            Pool<ObjectPool>(pools, "Rocket", rocketPrefab, 2, false, rocket.transform);
-            Pool<ObjectPool>(pools, "MultiRocket", rocketPrefab, 4, false, multi.transform);
+            Pool<ObjectPool>(pools, "Rocket", rocketPrefab, 2, true, rocket.transform);
+            Pool<ObjectPool>(pools, "MultiRocket", rocketPrefab, 4, true, multi.transform);
             Pool<ObjectPool>(pools, "CrossingStreet", Car(), 6);
 
             var robots = new GameObject[6];
@@ -176,6 +176,7 @@ namespace Host
             var settings = settingsPopup.gameObject.AddComponent<SettingsManager>();
             (settings.VideoQuality, settings.AudioVolume) = (Ui<Slider>("VideoQuality", settingsPopup), Ui<Slider>("AudioVolume", settingsPopup));
             settings.AudioVolume.onValueChanged.AddListener(_ => settings.SetAudio());
+            settings.VideoQuality.maxValue = 5f;
             (settings.MusicOn, settings.MusicOff) = (Ui("MusicOn", settingsPopup).gameObject, Ui("MusicOff", settingsPopup).gameObject);
             (settings.MusicEffectsOn, settings.MusicEffectsOff) = (Ui("MusicEffectsOn", settingsPopup).gameObject, Ui("MusicEffectsOff", settingsPopup).gameObject);
             settings.BackgroundMusic = Switch("BackgroundMusic", settingsPopup, settings.MusicOn, settings.MusicOff, settings.SetBackgroundMusicOn, settings.SetBackgroundMusicOff);

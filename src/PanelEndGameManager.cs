@@ -230,7 +230,7 @@ public class PanelEndGameManager : MonoBehaviour
         if (addCurencyOnGameEnd)
         {
             // Saved as soon as the panel opens, before the sequence has played.
-            UserData.AddAndSaveCurrency((int)counters.Meters * counters.MaxKids);
+            UserData.AddAndSaveCurrency((int)counters.Meters * counters.MaxKids + counters.CollectedCoins);
         }
     }
 }

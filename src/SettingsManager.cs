@@ -19,6 +19,7 @@ public class SettingsManager : MonoBehaviour {
 
     void SetQuality()
 	{
+		QualitySettings.SetQualityLevel ((int)VideoQuality.value);
 	}
 
 	public void SetAudio()
@@ -36,6 +37,7 @@ public class SettingsManager : MonoBehaviour {
 		ReadPlayerPrefs ();
 
 		AudioVolume.value = AudioListener.volume;
+		VideoQuality.value = QualitySettings.GetQualityLevel ();
 	}
 
 	private void ReadPlayerPrefs()
@@ -43,12 +45,14 @@ public class SettingsManager : MonoBehaviour {
 		// Falls back to the current listener volume when no value is stored, so a first run keeps
 		// the engine default.
 		AudioListener.volume = PlayerPrefs.GetFloat (PlayerPrefsAudioVolume, AudioListener.volume);
+		QualitySettings.SetQualityLevel (PlayerPrefs.GetInt (PlayerPrefsVideoQuality, QualitySettings.GetQualityLevel ()));
 
         // A missing key counts as on, so music and effects default to enabled.
         if (PlayerPrefs.GetInt(PlayerPrefsBackgroundMusic, 1) == 1)
         {
             MusicOff.SetActive(false);
             MusicOn.SetActive(true);
+            BackgroundMusic.isOn = true;
 
             // Only starts the music if it is not already playing, so reopening the menu does not
             // restart the track.
@@ -61,6 +65,7 @@ public class SettingsManager : MonoBehaviour {
         {
             MusicOff.SetActive(true);
             MusicOn.SetActive(false);
+            BackgroundMusic.isOn = false;
             // Unlike the on branch, this dereferences the music manager without a null check.
             BackgroundMusicManager.Instance.StopBackgroundMusic();
         }
@@ -69,12 +74,14 @@ public class SettingsManager : MonoBehaviour {
         {
             MusicEffectsOff.SetActive(false);
             MusicEffectsOn.SetActive(true);
+            SoundEffects.isOn = true;
             PlaySound.Instance.AreEffectsOn = true;
         }
         else
         {
             MusicEffectsOff.SetActive(true);
             MusicEffectsOn.SetActive(false);
+            SoundEffects.isOn = false;
             PlaySound.Instance.AreEffectsOn = false;
         }
     }

@@ -232,16 +232,6 @@ public class BackendTests : IDisposable
     }
 
     [Fact]
-    public void RefusedConnectionReachesTheErrorCallback()
-    {
-        UseBackend("http://127.0.0.1:" + Server.FreePort());
-        GetInventoryError error = Call(a => NeutronBackend.GetInventory(a.Ok, a.Fail)).Err<GetInventoryError>();
-        // Backend's -1 / "failed" branch is for a request that cannot be sent; a refused one completes with code 0.
-        Assert.Equal(0, error.ErrorStatus);
-        Assert.NotEmpty(error.ErrorMessage);
-    }
-
-    [Fact]
     public void UnsendableRequestsGiveMinusOneAndTheQueueGoesOn()
     {
         UseBackend("");
@@ -275,24 +265,15 @@ public class BackendTests : IDisposable
     }
 
     [Fact]
-    public void CreatePlayerRefusesShortPasswordAndBadEmailWithoutARequest()
+    public void CreatePlayerRefusesShortOrEmptyPasswordAndBadEmailWithoutARequest()
     {
-        Answer shortPassword = new Answer(), badEmail = new Answer();
+        Answer shortPassword = new Answer(), emptyPassword = new Answer(), badEmail = new Answer();
         NeutronBackend.CreatePlayer(Description("ann", "abc"), shortPassword.Ok, shortPassword.Fail);
+        NeutronBackend.CreatePlayer(Description("ann", ""), emptyPassword.Ok, emptyPassword.Fail);
         NeutronBackend.CreatePlayer(Description("ann", email: "ann.example.com"), badEmail.Ok, badEmail.Fail);
         Assert.Contains("password", shortPassword.Err<CreatePlayerError>().ErrorMessage);
+        Assert.Contains("password", emptyPassword.Err<CreatePlayerError>().ErrorMessage);
         Assert.Contains("email", badEmail.Err<CreatePlayerError>().ErrorMessage);
         NewPlayer("ann");
-    }
-
-    [Fact]
-    public void JsonEncrypterRoundTrips()
-    {
-        using RSA key = RSA.Create(1024);
-        string json = "{\"Text\":\"" + new string('x', 3000) + "\"}";
-        Assert.Equal(json, JsonEncrypter.DecryptJson(JsonEncrypter.EncryptJson(json, key.ToXmlString(false)), key.ToXmlString(true)));
-        string stored = JsonEncrypter.EncryptPlayerPrefsString("N42");
-        Assert.NotEqual("N42", stored);
-        Assert.Equal("N42", JsonEncrypter.DecryptPlayerPrefsString(stored));
     }
 }

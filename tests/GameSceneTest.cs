@@ -1,6 +1,9 @@
 using System;
 using System.IO;
 using Host;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // A fresh start of the host's scenes on a prefs file of its own, driven by typed commands.
 public abstract class GameSceneTest : IDisposable

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Host;
 using UnityEngine;
@@ -57,6 +58,7 @@ public class HostTests : GameSceneTest
         var x = RobotX;
         Run("swipe left", "wait 0.7");
         Assert.InRange(RobotX, x - 1.1f, x - 0.9f);
+        Assert.Contains(FormattableString.Invariant($"{RobotX:F1} robot"), Commands.Run("show"));
         Run("swipe left", "wait 0.7", "swipe left", "wait 0.7");
         Assert.InRange(RobotX, x - 2.1f, x - 1.9f);
         Run("swipe right", "wait 0.7");

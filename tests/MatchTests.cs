@@ -124,11 +124,14 @@ public class MatchTests : GameSceneTest
     public void G8_WithOnlyTheRobotLeftTheMatchEndsCountsAndPays()
     {
         Run("click Play");
+        GameObject coin = null;
+        Assert.True(Until(() => (coin = Tagged(COIN)) != null));
+        coin.transform.position = Robot.transform.position + Vector3.up;
         Assert.True(Ended());
         Assert.Equal(1, Count);
         Assert.NotNull(Robot);
         var c = Counters;
-        int meters = (int)c.Meters, kids = c.MaxKids, paid = 1000 + meters * kids;
+        int meters = (int)c.Meters, kids = c.MaxKids, paid = 1000 + meters * kids + c.CollectedCoins;
         Assert.Equal(paid, UserData.Currency);
         var road = GameObject.Find("Road0").transform.position;
         Run("wait 8");
@@ -189,6 +192,25 @@ public class MatchTests : GameSceneTest
         if (!parked) Assert.True(target.GetComponent<Rigidbody>().velocity.y > 0f);
         Assert.True(Player.Objects.Any(g => g.name == "Explosion(Clone)" && g.activeSelf) || Find<ParticleSystem>("Impact").isPlaying);
         Assert.NotNull(((AudioSource[])typeof(PlaySound).GetField(sound).GetValue(PlaySound.Instance))[0].lastOneShot);
+    }
+
+    // Rockets are rented, so shot after shot is fired by the pools' first objects.
+    [Theory]
+    [InlineData(1)]
+    [InlineData(4)]
+    public void FiredRocketsGoBackToTheirPools(int robot)
+    {
+        UserData.RobotAvailableState[robot] = true;
+        UserData.SetCurrentRobot(robot);
+        Run("click Play");
+        int Rockets() => Player.Objects.Count(g => g.name == "Rocket(Clone)");
+        var pooled = Rockets();
+        for (int shot = 0; shot < 3; shot++)
+        {
+            TapOn(Incoming());
+            Run("wait 4");
+        }
+        Assert.Equal(pooled, Rockets());
     }
 
     [Fact]

@@ -51,7 +51,7 @@ public class MenuTests : GameSceneTest
         Assert.False(music.IsBackgroundMusicOn());
         Run("toggle BackgroundMusic on");
         Assert.True(music.IsBackgroundMusicOn());
-        Run("toggle BackgroundMusic off", "toggle SoundEffects off", "slider AudioVolume 0.3");
+        Run("toggle BackgroundMusic off", "toggle SoundEffects off", "slider AudioVolume 0.3", "slider VideoQuality 0");
         Assert.False(PlaySound.Instance.AreEffectsOn);
         Assert.Equal(0.3f, AudioListener.volume);
         Run("click Apply", "wait 1");
@@ -69,6 +69,12 @@ public class MenuTests : GameSceneTest
         Assert.False(PlaySound.Instance.AreEffectsOn);
         Assert.Equal(0.3f, AudioListener.volume);
         Assert.Equal(0.3f, Get("AudioVolume").GetComponent<Slider>().value);
+        Assert.Equal(0, QualitySettings.GetQualityLevel());
+        Run("click Settings", "wait 0.5");
+        Assert.Equal(0f, Get("VideoQuality").GetComponent<Slider>().value);
+        Run("toggle BackgroundMusic on", "click Apply");
+        Assert.True(BackgroundMusicManager.Instance.IsBackgroundMusicOn());
+        Assert.Equal(1, PlayerPrefs.GetInt("BackgroundMusic"));
     }
 
     [Fact]
@@ -81,7 +87,7 @@ public class MenuTests : GameSceneTest
         Assert.True(Camera.main.GetComponent<CameraManager>().VCamRobotChooser.enabled);
         Assert.True(Shown(0) && Get("UseThis").activeSelf && !buy.gameObject.activeSelf);
 
-        // Previous from the first wraps to the last; it costs more than the currency, so Buy is off and the shop shows.
+        // Previous from the first wraps to the last; it costs more than the currency, so Buy is off and the shop shows; unowned, it can't be used.
         Run("click Left", "wait 2");
         Assert.True(Shown(5) && !Shown(0));
         Assert.Equal("2500", Get("Price").GetComponent<TMPro.TextMeshProUGUI>().text);
@@ -89,6 +95,8 @@ public class MenuTests : GameSceneTest
         Assert.True(Get("GoToShop").activeSelf);
         Run("click Buy");
         Assert.Equal(1000, UserData.Currency);
+        chooser.ChooseRobot();
+        Assert.Equal(0, UserData.CurrentRobot);
 
         Run("click Right", "wait 1", "click Right", "wait 2");
         Assert.True(Shown(1));

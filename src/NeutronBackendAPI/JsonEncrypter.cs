@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 
@@ -11,7 +12,7 @@ namespace NeutronBackendAPI
     public static class JsonEncrypter
     {
         // Fixed key of the PlayerPrefs strings.
-        static readonly byte[] playerPrefsKey = SHA256.HashData(Encoding.UTF8.GetBytes("NeutronBackend.PlayerPrefs.Key"));
+        static readonly byte[] playerPrefsKey = SHA256.Create().ComputeHash(Encoding.UTF8.GetBytes("NeutronBackend.PlayerPrefs.Key"));
 
         /// <summary>
         /// Encrypts the json with the public key, in chunks that fit the key, and returns them in Base64
@@ -27,7 +28,7 @@ namespace NeutronBackendAPI
 
                 for (int i = 0; i < data.Length; i += chunk)
                 {
-                    byte[] block = rsa.Encrypt(data.AsSpan(i, Math.Min(chunk, data.Length - i)).ToArray(), RSAEncryptionPadding.Pkcs1);
+                    byte[] block = rsa.Encrypt(data.Skip(i).Take(chunk).ToArray(), RSAEncryptionPadding.Pkcs1);
                     output.Write(block, 0, block.Length);
                 }
 
@@ -49,7 +50,7 @@ namespace NeutronBackendAPI
 
                 for (int i = 0; i < data.Length; i += block)
                 {
-                    byte[] chunk = rsa.Decrypt(data.AsSpan(i, block).ToArray(), RSAEncryptionPadding.Pkcs1);
+                    byte[] chunk = rsa.Decrypt(data.Skip(i).Take(block).ToArray(), RSAEncryptionPadding.Pkcs1);
                     output.Write(chunk, 0, chunk.Length);
                 }
 
@@ -65,11 +66,9 @@ namespace NeutronBackendAPI
             using (Aes aes = Aes.Create())
             {
                 aes.Key = playerPrefsKey;
-                byte[] cipher = aes.EncryptCbc(Encoding.UTF8.GetBytes(value), aes.IV);
-                byte[] stored = new byte[aes.IV.Length + cipher.Length];
-                aes.IV.CopyTo(stored, 0);
-                cipher.CopyTo(stored, aes.IV.Length);
-                return Convert.ToBase64String(stored);
+                byte[] plain = Encoding.UTF8.GetBytes(value);
+                byte[] cipher = aes.CreateEncryptor().TransformFinalBlock(plain, 0, plain.Length);
+                return Convert.ToBase64String(aes.IV.Concat(cipher).ToArray());
             }
         }
 
@@ -81,8 +80,8 @@ namespace NeutronBackendAPI
             byte[] stored = Convert.FromBase64String(value);
             using (Aes aes = Aes.Create())
             {
-                aes.Key = playerPrefsKey;
-                return Encoding.UTF8.GetString(aes.DecryptCbc(stored.AsSpan(16), stored.AsSpan(0, 16)));
+                byte[] plain = aes.CreateDecryptor(playerPrefsKey, stored.Take(16).ToArray()).TransformFinalBlock(stored, 16, stored.Length - 16);
+                return Encoding.UTF8.GetString(plain);
             }
         }
     }

@@ -1053,6 +1053,7 @@ namespace NeutronBackendAPI
 
         private static string EncryptPasswordFrontEnd(string rawFrontEndPassword)
         {
+            if (rawFrontEndPassword.Length == 0) return rawFrontEndPassword;
             string passwordEncrypted = "n" + rawFrontEndPassword.Substring(0, 1) + "7" +
                                        rawFrontEndPassword.Substring(1);
 

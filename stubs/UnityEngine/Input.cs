@@ -61,6 +61,7 @@ namespace UnityEngine
     {
         public static int level = 2;
         public static int GetQualityLevel() => level;
+        public static void SetQualityLevel(int index) => level = index;
     }
 
     public static class Debug

@@ -46,6 +46,15 @@ public class MatchTests : GameSceneTest
         return Obstacles.First(o => o.transform.position.z is > 10f and < 30f);
     }
 
+    // The first coin that comes, put where the robot touches it.
+    static GameObject CoinOnTheRobot()
+    {
+        GameObject coin = null;
+        Assert.True(Until(() => (coin = Tagged(COIN)) != null));
+        coin.transform.position = Robot.transform.position + Vector3.up;
+        return coin;
+    }
+
     static void TapOn(GameObject target)
     {
         var at = Camera.main.WorldToScreenPoint(target.transform.position);
@@ -124,9 +133,7 @@ public class MatchTests : GameSceneTest
     public void G8_WithOnlyTheRobotLeftTheMatchEndsCountsAndPays()
     {
         Run("click Play");
-        GameObject coin = null;
-        Assert.True(Until(() => (coin = Tagged(COIN)) != null));
-        coin.transform.position = Robot.transform.position + Vector3.up;
+        CoinOnTheRobot();
         Assert.True(Ended());
         Assert.Equal(1, Count);
         Assert.NotNull(Robot);
@@ -254,9 +261,7 @@ public class MatchTests : GameSceneTest
     public void ACoinTouchedByTheLineIsPaidOnce()
     {
         Run("click Play");
-        GameObject coin = null;
-        Assert.True(Until(() => (coin = Tagged(COIN)) != null));
-        coin.transform.position = Robot.transform.position + Vector3.up;
+        var coin = CoinOnTheRobot();
         Run("wait 0.05");
         var paid = Counters.CollectedCoins;
         Assert.InRange(paid, 1, 4);

@@ -98,11 +98,15 @@ namespace Host
             var lines = "scene: " + SceneManager.GetActiveScene().name;
             var game = GameController.Instance;
             if (game != null)
+            {
+                var line = game.peopleLineController;
+                var robot = line.GetMoreImportantObject();
                 lines += "\nmatch: " + (game.IsGameStarted ? game.IsPaused ? "paused" : "running" : "not running")
-                         + "\nline: " + game.peopleLineController.GetObjectsCountInTheLine();
-            if (game != null) // the line's members left to right, the robot marked
-                lines += "\nline at: " + string.Join(", ", Player.Objects.Select(g => (g, at: game.peopleLineController.GetPositionInTheLine(g))).Where(p => p.at > 0)
-                    .OrderBy(p => p.at).Select(p => X(p.g.transform) + (p.g == game.peopleLineController.GetMoreImportantObject() ? " robot" : "")));
+                         + "\nline: " + line.GetObjectsCountInTheLine()
+                         // the line's members left to right, the robot marked
+                         + "\nline at: " + string.Join(", ", Player.Objects.Select(g => (g, at: line.GetPositionInTheLine(g))).Where(p => p.at > 0)
+                             .OrderBy(p => p.at).Select(p => X(p.g.transform) + (p.g == robot ? " robot" : "")));
+            }
             var chain = UnityEngine.Object.FindObjectOfType<Controller>();
             if (chain != null) // each side nearest the robot first
                 lines += "\nrobot at: " + X(chain.Robot) + "\ngrandmas at: left " + Xs(chain.GrandmasLeftHand) + "; right " + Xs(chain.GrandmasRightHand);

@@ -18,13 +18,11 @@ public class AnimationSpeedUpdater : MonoBehaviour
         {
             updateAnimationSpeed(1, GameSpeedChanger.Instance.TotalFactor);
         }
-        
-        EventManager.SubscribeToEventUpdateSpeedFactor(updateAnimationSpeed);
     }
     
     /// <summary>
     /// Runs again on re-enable so that a pooled object picks up the factor reached while it was
-    /// inactive.
+    /// inactive, and listens to the changes again.
     /// </summary>
     private void OnEnable()
     {
@@ -32,6 +30,7 @@ public class AnimationSpeedUpdater : MonoBehaviour
         {
             updateAnimationSpeed(1, GameSpeedChanger.Instance.TotalFactor);
         }
+        EventManager.SubscribeToEventUpdateSpeedFactor(updateAnimationSpeed);
     }
     
     private void OnDisable()

@@ -140,6 +140,7 @@ public class BrivilioController : MonoBehaviour
 		var instatiedGrandmaT = instatiedGrandma.GetComponent<Transform> ();
 
 		instatiedGrandmaT.SetParent (grandmaKids.GetComponent<Transform>()); 
+		GrandmasRightHand.Add (instatiedGrandmaT);
 
 		var scaleTo = Random.Range (0.5f, 1f);
 		instatiedGrandma.transform.localScale = new Vector3 (scaleTo,scaleTo,scaleTo);
@@ -161,8 +162,8 @@ public class BrivilioController : MonoBehaviour
 
 		GameObject holdingHands = new GameObject ("HoldingHands");
 
-		// The rig sits at the right-hand character's hand bone, and the left-hand target sits at
-		// the other character's left-hand bone.
+		// The rig and the right-hand target sit at the right-hand character's hand bone, and the
+		// left-hand target sits at the other character's left-hand bone.
 		holdingHands.transform.position = GetCharactersRightHand (rightHandCharacter).transform.position;
 
 		holdingHands.AddComponent<RootMotion.Demos.HoldingHands>();
@@ -176,7 +177,7 @@ public class BrivilioController : MonoBehaviour
 		Vector3 rPos = rightHandCharacter.position;
 		Vector3 lPos = leftHandCharacter.position;
 
-		rHandTarget.transform.position = new Vector3 (0, 0, 0);
+		rHandTarget.transform.position = GetCharactersRightHand (rightHandCharacter).transform.position;
 
 		GameObject lHandTarget = new GameObject ("lHand");
 

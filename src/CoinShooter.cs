@@ -44,9 +44,9 @@ public class CoinShooter : MonoBehaviour
 
     private void Shoot()
     {
-        // Draws 0 to 99; the <= test means SpawnChance 30 spawns on 31 of 100 values.
+        // Draws 0 to 99, so SpawnChance 30 spawns on 30 of 100 values.
         int chanceNum = Random.Range(0, 100);
-        if (chanceNum <= SpawnChance)
+        if (chanceNum < SpawnChance)
         {
             // The shooter is moved before this, so the coin and deploy effect appear at the new
             // random spot.

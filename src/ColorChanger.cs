@@ -9,8 +9,8 @@ public class ColorChanger : MonoBehaviour
     private UIHsvModifier modifier;
 
     /// <summary>
-    /// Both steps tween towards 0.5, so once the value reaches 0.5 the yoyo loop shows no further
-    /// change.
+    /// The value rises to 0.5 and the second step holds it there; the yoyo loop then plays both
+    /// back to the start value, so the colour keeps pulsing.
     /// </summary>
     private void Start()
     {

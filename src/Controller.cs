@@ -420,10 +420,9 @@ public class Controller : MonoBehaviour {
         ik.solver.leftHandEffector.positionWeight = 0f;
         ik.solver.leftHandEffector.rotationWeight = 0f;
         int count = GrandmasLeftHand.Count;
-        // The previous end, at count-2 before Add, regains its outer-hand weight. Note that with
-        // count==1 the first character is not re-enabled by this branch.
-        if (count > 1) {
-            Transform grandma2 = (Transform)GrandmasLeftHand[count - 2];
+        // The previous end, the last one before Add, regains its outer-hand weight.
+        if (count > 0) {
+            Transform grandma2 = (Transform)GrandmasLeftHand[count - 1];
             FullBodyBipedIK ik2 = grandma2.GetComponent<FullBodyBipedIK>();
             ik2.solver.leftHandEffector.positionWeight = 1f;
             ik2.solver.leftHandEffector.rotationWeight = 1f;
@@ -462,8 +461,8 @@ public class Controller : MonoBehaviour {
         ik.solver.rightHandEffector.positionWeight = 0f;
         ik.solver.rightHandEffector.rotationWeight = 0f;
         int count = GrandmasRightHand.Count;
-        if (count > 1) {
-            Transform grandma2 = (Transform)GrandmasRightHand[count - 2];
+        if (count > 0) {
+            Transform grandma2 = (Transform)GrandmasRightHand[count - 1];
             FullBodyBipedIK ik2 = grandma2.GetComponent<FullBodyBipedIK>();
             ik2.solver.rightHandEffector.positionWeight = 1f;
             ik2.solver.rightHandEffector.rotationWeight = 1f;

@@ -160,7 +160,7 @@ public class Counters : MonoBehaviour
         {
             if (Kids > 0)
             {
-                Meters += metersAddValue * multipler;
+                Meters = meters + metersAddValue * multipler;
                 targetPoints += pointsAddValue * Kids;
                 // Pulses the counter up, then back down after the first tween ends.
                 metersTransform.DOScale(scaleTo, scaleDuration);

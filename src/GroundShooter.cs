@@ -93,14 +93,15 @@ public class GroundShooter : MonoBehaviour
 
     /// <summary>
     /// Adding HowMuchIncreaseInterval each step shortens the interval only when the value is
-    /// negative. The loop stops once the interval reaches MinShootInterval or goes below it.
+    /// negative. The interval never goes below MinShootInterval, and the loop stops once it gets
+    /// there.
     /// </summary>
     private IEnumerator IntervalIncreaseCoroutine()
     {
         while (true)
         {
             yield return new WaitForSeconds(SecondsBetweenIncrease);
-            ShootInterval += HowMuchIncreaseInterval;
+            ShootInterval = Mathf.Max(ShootInterval + HowMuchIncreaseInterval, MinShootInterval);
 
             if (ShootInterval <= MinShootInterval)
                 break;

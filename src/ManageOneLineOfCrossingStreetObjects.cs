@@ -70,9 +70,8 @@ public class ManageOneLineOfCrossingStreetObjects : MonoBehaviour
 
             var rand = Random.Range(0, 100);
 
-            // The check uses <=, so a chance of 0 still spawns on a roll of 0, about once in 100
-            // rolls.
-            if (rand <= ChanceToSpawnObject)
+            // The roll is 0 to 99, so a chance of 0 never spawns and 100 always does.
+            if (rand < ChanceToSpawnObject)
             {
                 var newObject = myPool.Get();
                 var newObejctTransform = newObject.transform;

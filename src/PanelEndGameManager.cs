@@ -111,9 +111,9 @@ public class PanelEndGameManager : MonoBehaviour
         {
             if (completed)
             {
-                // Doubles the points currently shown. For example, 360 shown adds 720 and counts
-                // on from 360 to 720.
-                UserData.AddAndSaveCurrency(points * 2);
+                // Doubles the points currently shown, which were already added when the panel
+                // opened. For example, 360 shown adds 360 more and counts on from 360 to 720.
+                UserData.AddAndSaveCurrency(points);
                 TweenPoints(points * 2, false);
                 ButtonX2.transform.DOScale(0, scaleDuration);
             }

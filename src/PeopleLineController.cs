@@ -981,7 +981,8 @@ public class PeopleLineController : MonoBehaviour
 
     public void MoveLineToTheLeft()
     {
-        if (line[0].myTransform.position.x < edgePointLeft.position.x)
+        SortObjectsInTheLine();
+        if (line.Count > 0 && line[0].myTransform.position.x < edgePointLeft.position.x)
         {
             return;
         }
@@ -991,7 +992,8 @@ public class PeopleLineController : MonoBehaviour
 
     public void MoveLineToTheRight()
     {
-        if (line.Last().myTransform.position.x > edgePointRight.position.x)
+        SortObjectsInTheLine();
+        if (line.Count > 0 && line.Last().myTransform.position.x > edgePointRight.position.x)
         {
             return;
         }
@@ -1083,6 +1085,7 @@ public class PeopleLineController : MonoBehaviour
         if (edgeObject == null)
         {
             Debug.LogWarning("Can't find edge object!");
+            lineIsMoving = false;
             return;
         }
         

@@ -4,7 +4,7 @@ using UnityEngine.EventSystems;
 /// <summary>
 /// Used only on Robot chooser. Rotate the robot by touch it.
 /// </summary>
-public class RotateOnTouch : MonoBehaviour,IDragHandler
+public class RotateOnTouch : MonoBehaviour,IBeginDragHandler,IDragHandler
 {
     private Vector3 mousePrevPosition;
     private Vector3 mouseOffset;
@@ -32,6 +32,11 @@ public class RotateOnTouch : MonoBehaviour,IDragHandler
        
         if(Camera.main!=null && Camera.main.GetComponent<PhysicsRaycaster>()!=null)
             Camera.main.GetComponent<PhysicsRaycaster>().enabled = false;
+    }
+
+    public void OnBeginDrag(PointerEventData eventData)
+    {
+        mousePrevPosition = Input.mousePosition;
     }
 
     public void OnDrag(PointerEventData eventData)

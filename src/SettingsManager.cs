@@ -66,8 +66,10 @@ public class SettingsManager : MonoBehaviour {
             MusicOff.SetActive(true);
             MusicOn.SetActive(false);
             BackgroundMusic.isOn = false;
-            // Unlike the on branch, this dereferences the music manager without a null check.
-            BackgroundMusicManager.Instance.StopBackgroundMusic();
+            if (BackgroundMusicManager.Instance != null)
+            {
+                BackgroundMusicManager.Instance.StopBackgroundMusic();
+            }
         }
 
         if (PlayerPrefs.GetInt(PlayerPrefsMusicEffects, 1) == 1)

@@ -204,9 +204,11 @@ public abstract class Weapon : MonoBehaviour, IWeapon
         Vector3 sourcePosition = GameController.Instance.peopleLineController.GetMoreImportantObject().transform.position;
 
         RaycastHit[] hits = Physics.SphereCastAll(myRay, sphereCast_radius, sphereCast_maxDistance, sphereCast_layerMask);
+        // The hits come in no set order, so they are sorted nearest first.
+        System.Array.Sort(hits, (a, b) => a.distance.CompareTo(b.distance));
         foreach (var hit in hits)
         {
-            // Returns the first hit in array order that is not behind the source on z.
+            // Returns the nearest hit that is not behind the source on z.
             if (hit.transform.position.z >= sourcePosition.z)
             {
                 return hit.collider.gameObject;

@@ -84,6 +84,7 @@ public class BackendTests : IDisposable
         Assert.Equal("ann2@example.com", Call(a => NeutronBackend.ChangeEmail("ann2@example.com", "secret1", a.Ok, a.Fail)).Get<ChangeEmailResponse>().NewEmail);
         Call(a => NeutronBackend.ChangePassword("secret1", "secret2", a.Ok, a.Fail)).Get<ChangePasswordResponse>();
         Assert.True(Call(a => NeutronBackend.LogInUsingEmail("ann2@example.com", "secret1", a.Ok, a.Fail)).Err<LogInUsingEmailError>().InvalidCredentials);
+        Assert.True(Call(a => NeutronBackend.LogInUsingEmail("ann2@example.com", "", a.Ok, a.Fail)).Err<LogInUsingEmailError>().InvalidCredentials);
         Assert.Equal(id, Call(a => NeutronBackend.LogInUsingUserName("ann", "secret2", a.Ok, a.Fail)).Get<LogInUsingUserNameResponse>().NeutronID);
         string secret = Call(a => NeutronBackend.LogInUsingEmail("ann2@example.com", "secret2", a.Ok, a.Fail)).Get<LogInUsingEmailResponse>().NeutronSecret;
         Assert.NotEqual(secret, Call(a => NeutronBackend.LogInUsingNeutronID(id, secret, a.Ok, a.Fail)).Get<LogInUsingNeutronIDResponse>().NeutronSecret);
@@ -243,6 +244,17 @@ public class BackendTests : IDisposable
     }
 
     [Fact]
+    public void ARequestWithoutABodyIsAnsweredAndTheQueueGoesOn()
+    {
+        var queue = new BackendAPI.Backend(server.Url, backend.GetComponent<NeutronBackend>(), useRequestQueue: true);
+        long first = 0, second = 0;
+        queue.Request("/inventory/get", BackendAPI.RequestMethod.GET, null, (q, r) => first = r.ResponseCode);
+        queue.Request("/inventory/get", BackendAPI.RequestMethod.POST, "{}", (q, r) => second = r.ResponseCode);
+        Assert.True(Player.RunUntil(() => second != 0));
+        Assert.Equal(405, first);
+    }
+
+    [Fact]
     public void HttpErrorStatusReachesTheErrorCallback()
     {
         UseBackend(server.Url + "/v0");
@@ -275,5 +287,6 @@ public class BackendTests : IDisposable
         Assert.Contains("password", emptyPassword.Err<CreatePlayerError>().ErrorMessage);
         Assert.Contains("email", badEmail.Err<CreatePlayerError>().ErrorMessage);
         NewPlayer("ann");
+        Assert.Contains("password", Call(a => NeutronBackend.ChangePassword("secret1", "", a.Ok, a.Fail)).Err<ChangePasswordError>().ErrorMessage);
     }
 }

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using Host;
 using RootMotion.Demos;
 using RootMotion.FinalIK;
@@ -28,6 +29,9 @@ public class ChainSceneTests
         Assert.Equal(3, c.GrandmasLeftHand.Count);
         Assert.All(c.GrandmasRightHand.ToArray(), g => Assert.True(X(g) > x0));
         Assert.All(c.GrandmasLeftHand.ToArray(), g => Assert.True(X(g) < x0));
+        // Each chain's end keeps its outer hand free; every other grandma holds her outer neighbour.
+        Assert.Equal(new[] { 1f, 1f, 1f, 0f }, c.GrandmasRightHand.ToArray().Select(g => ((Transform)g).GetComponent<FullBodyBipedIK>().solver.rightHandEffector.positionWeight));
+        Assert.Equal(new[] { 1f, 1f, 0f }, c.GrandmasLeftHand.ToArray().Select(g => ((Transform)g).GetComponent<FullBodyBipedIK>().solver.leftHandEffector.positionWeight));
 
         // The nearest grandma follows a slide within a frame, the farthest one a frame later.
         var near = (Transform)c.GrandmasRightHand[0];
@@ -108,7 +112,7 @@ public class ChainSceneTests
 
         // The next one goes right, nearer the first grandma than the robot.
         Commands.Run("key C");
-        Assert.True(kids.GetChild(2).position.x > robot.position.x);
+        Assert.Equal(robot.position.x + 2f, kids.GetChild(2).position.x, 3);
         Commands.Run("wait 1.1");
         var third = Object.FindObjectsOfType<HoldingHands>()[2];
         Assert.Same(first.leftHandChar, third.rightHandChar);

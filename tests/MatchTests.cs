@@ -165,13 +165,13 @@ public class MatchTests : GameSceneTest
 
         Scenes.Start(Prefs);
         MisaTia.Ads.Instance.adReady = MisaTia.Ads.Instance.rewardedVideoCompletes = true;
+        var currency = UserData.Currency;
         Run("click Play");
         Assert.True(Ended());
         var c = Counters;
         int points = (int)c.Meters * c.MaxKids + c.CollectedCoins;
         Run("wait 9");
         Assert.Equal(Vector3.one, GameObject.Find("X2").transform.localScale);
-        var currency = UserData.Currency;
         Run("click X2");
         Assert.Equal(currency + points * 2, UserData.Currency);
     }
@@ -218,6 +218,25 @@ public class MatchTests : GameSceneTest
             Run("wait 4");
         }
         Assert.Equal(pooled, Rockets());
+    }
+
+    // The edge checks look at the line as it is: empty before a match, its rightmost member after a kid joins on the left.
+    [Fact]
+    public void SwipesKeepToTheEdgesOfTheLineAsItIsNow()
+    {
+        var log = new System.IO.StringWriter();
+        Debug.Output = log;
+        Run("swipe left", "swipe right");
+        Debug.Output = Console.Error;
+        Assert.DoesNotContain("Exception", log.ToString());
+
+        Run("click Play", "wait 0.5");
+        for (int i = 0; i < 4; i++) Run("swipe right", "wait 0.7");
+        GameController.Instance.AddObjectToTheLine();
+        Run("wait 1");
+        float right = Member(Count).transform.position.x;
+        Run("swipe right", "wait 0.7");
+        Assert.Equal(right, Member(Count).transform.position.x, 1);
     }
 
     [Fact]

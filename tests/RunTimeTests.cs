@@ -46,16 +46,25 @@ public class RunTimeTests : GameSceneTest
         Assert.Null(Connect(("NoSuchPool", 5)).GetObject());
     }
 
+    // The speed reaches a pooled kid that was put away and taken out again, and the distance counts its fractions.
     [Fact]
     public void SpeedRisesUntilTheNextStepWouldPassTheCap()
     {
+        UnityEngine.Object.DestroyImmediate(GameSpeedChanger.Instance.gameObject);
         var changer = new GameObject("Speed").AddComponent<GameSpeedChanger>();
         Player.SetField(changer, "delayTime", 0.2f);
         Player.SetField(changer, "increasePercent", 50f);
         Player.SetField(changer, "maxTotalSpeedFactor", 2f);
         Commands.Run("click Play");
+        var kid = ObjectPoolManager.Instance.Pool(TagsAndNamesHolder.GRANDMA).Get();
+        Player.Frame();
+        kid.SetActive(false);
+        kid.SetActive(true);
         Player.Run(3f);
         Assert.Equal(1.5f, changer.TotalFactor);
+        Assert.Equal(1.5f, kid.GetComponent<Animator>().GetFloat("speed"));
+        Player.Run(1f);
+        Assert.Equal(4f, UnityEngine.Object.FindObjectOfType<Counters>().Meters);
     }
 
     [Fact]

@@ -313,9 +313,9 @@ namespace BackendAPI
             // must already be in one of them.
             var webRequest = new UnityWebRequest(url);
 
-            // A body is uploaded for every method, GET included; a null body would make GetBytes
-            // throw before the request is sent.
-            webRequest.uploadHandler = new UploadHandlerRaw(System.Text.Encoding.UTF8.GetBytes(body));
+            // A body is uploaded for every method, GET included; a null body uploads none.
+            if (body != null)
+                webRequest.uploadHandler = new UploadHandlerRaw(System.Text.Encoding.UTF8.GetBytes(body));
             webRequest.downloadHandler = new DownloadHandlerBuffer();
             webRequest.method = method;
 

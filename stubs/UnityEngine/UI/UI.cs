@@ -30,6 +30,7 @@ namespace UnityEngine.EventSystems
     }
 
     public interface IEventSystemHandler { }
+    public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
 
     public class PhysicsRaycaster : Behaviour { }

@@ -54,6 +54,13 @@ public class HostTests : GameSceneTest
     [Fact]
     public void G3_SwipesMoveTheLineOneStepUntilTheEdge()
     {
+        // Before a match the line is empty, and a swipe moves nothing.
+        var log = new System.IO.StringWriter();
+        Debug.Output = log;
+        Run("swipe left", "swipe right");
+        Debug.Output = Console.Error;
+        Assert.DoesNotContain("Exception", log.ToString());
+
         Run("click Play", "wait 0.5");
         var x = RobotX;
         Run("swipe left", "wait 0.7");

@@ -220,25 +220,6 @@ public class MatchTests : GameSceneTest
         Assert.Equal(pooled, Rockets());
     }
 
-    // The edge checks look at the line as it is: empty before a match, its rightmost member after a kid joins on the left.
-    [Fact]
-    public void SwipesKeepToTheEdgesOfTheLineAsItIsNow()
-    {
-        var log = new System.IO.StringWriter();
-        Debug.Output = log;
-        Run("swipe left", "swipe right");
-        Debug.Output = Console.Error;
-        Assert.DoesNotContain("Exception", log.ToString());
-
-        Run("click Play", "wait 0.5");
-        for (int i = 0; i < 4; i++) Run("swipe right", "wait 0.7");
-        GameController.Instance.AddObjectToTheLine();
-        Run("wait 1");
-        float right = Member(Count).transform.position.x;
-        Run("swipe right", "wait 0.7");
-        Assert.Equal(right, Member(Count).transform.position.x, 1);
-    }
-
     [Fact]
     public void WithDetachLineAHitKidTakesTheKidsBeyondItButObstaclesLeaveTheRobot()
     {

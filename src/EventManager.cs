@@ -194,11 +194,7 @@ public static class EventManager
     {
         EventUpdateSpeedFactor -= handlerMethod;
     }
-    /// <summary>
-    /// The double "Event" in this method's name differs from its Subscribe and Unsubscribe
-    /// counterparts.
-    /// </summary>
-    public static void RaiseEventEventGestureDetected(Direction direction)
+    public static void RaiseEventGestureDetected(Direction direction)
     {
         if (EventGestureDetected != null)
         {

@@ -244,7 +244,7 @@ public class GameController : MonoBehaviour
         var gesture = SlideAndShotGetTouch();
         if (gesture != Direction.none)
         {
-            EventManager.RaiseEventEventGestureDetected(gesture);
+            EventManager.RaiseEventGestureDetected(gesture);
         }
         
         if (gesture == Direction.slideRight)

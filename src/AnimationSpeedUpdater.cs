@@ -56,7 +56,6 @@ public class AnimationSpeedUpdater : MonoBehaviour
         
         try
         {
-            float prevSpeed = anim.GetFloat("speed");
             anim.SetFloat("speed", totalFactor);
         }
         catch (Exception e)

@@ -174,9 +174,6 @@ public class BrivilioController : MonoBehaviour
 
 		GameObject rHandTarget = new GameObject ("rHand");
 
-		Vector3 rPos = rightHandCharacter.position;
-		Vector3 lPos = leftHandCharacter.position;
-
 		rHandTarget.transform.position = GetCharactersRightHand (rightHandCharacter).transform.position;
 
 		GameObject lHandTarget = new GameObject ("lHand");

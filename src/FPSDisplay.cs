@@ -33,7 +33,6 @@ public class FPSDisplay : MonoBehaviour
         this.style.fontSize = h * 2 / 200 * 4;
         this.style.normal.textColor = this.color;
 
-        float msec = deltaTime * 1000.0f;
         // Shows 1/average frame time. Before the first Update, deltaTime is 0, which gives
         // infinity.
         float fps = 1.0f / deltaTime;

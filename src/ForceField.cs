@@ -23,7 +23,7 @@ public class ForceField : Weapon
         ID = WeaponID.FORCE_FIELD;
 
         explosionPools = GetComponent<ConnectPools>();
-        GameObject impactGO = explosionPools.GetObject();
+        explosionPools.GetObject();
         impact = GetComponentInChildren<ParticleSystem>();
     }
 

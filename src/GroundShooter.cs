@@ -64,7 +64,7 @@ public class GroundShooter : MonoBehaviour
         this.transform.rotation =
             Quaternion.Euler(0, 0, 90); //z: depend where to shoot: to the right leg - 90: to the left leg - 0
 
-        rb.AddForce(new Vector3(ForceShoot.x, ForceShoot.y, ForceShoot.z), ForceMode.Impulse);
+        rb.AddForce(ForceShoot, ForceMode.Impulse);
         // The integer overload of Random.Range excludes 3, so the spin is one of -3 to 2.
         rb.AddTorque(new Vector3(0, 0, Random.Range(-3, 3)), ForceMode.VelocityChange);
     }

@@ -37,7 +37,7 @@ public class LaserLauncher : Weapon, IExplodable
         base.Awake();
         ID = WeaponID.LASER;
         explosionPools = GetComponent<ConnectPools>();
-        GameObject explosion = explosionPools.GetObject();
+        explosionPools.GetObject();
         laserRayMaker.gameObject.SetActive(false);
     }
 

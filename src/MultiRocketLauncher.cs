@@ -32,7 +32,7 @@ public class MultiRocketLauncher : Weapon, IExplodable
         base.Awake();
         ID = WeaponID.MULTIROCKET;
         explosionPools = GetComponent<ConnectPools>();
-        GameObject explosion = explosionPools.GetObject();
+        explosionPools.GetObject();
         obstaclesToHit = new List<Transform>();
     }
 

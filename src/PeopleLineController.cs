@@ -799,11 +799,7 @@ public class PeopleLineController : MonoBehaviour
         {
             if (FirstObjectMoreImportant)
             {
-                var importantObject = line.Find(x =>
-                {
-                    bool val = true;
-                    return x.MoreImportant == val;
-                });
+                var importantObject = line.Find(x => x.MoreImportant);
                 
                 if (importantObject == null)
                 {
@@ -1097,7 +1093,7 @@ public class PeopleLineController : MonoBehaviour
         }
         
         SetHandIK(edgeObject.IK, hand, 1.0f);
-        var CoroutineSetIK = StartCoroutine(this.CoroutineSetIK(edgeObject.IK, hand, 0f, holdTargetEffectorDelay));
+        StartCoroutine(CoroutineSetIK(edgeObject.IK, hand, 0f, holdTargetEffectorDelay));
         
         SortObjectsInTheLine();
         

@@ -80,8 +80,7 @@ public class RobotDetection : MonoBehaviour
 
     private Vector3 RandomBetweenVectors(Vector3 a, Vector3 b)
     {
-        Vector3 ret = new Vector3(Random.Range(a.x, b.x), Random.Range(a.y, b.y), Random.Range(a.z, b.z));
-        return ret;
+        return new Vector3(Random.Range(a.x, b.x), Random.Range(a.y, b.y), Random.Range(a.z, b.z));
     }
 
     private void OnTriggerEnter(Collider other)

@@ -34,7 +34,7 @@ public class RocketLauncher : Weapon, IExplodable
         base.Awake();
         ID = WeaponID.ROCKET;
         explosionPools = GetComponent<ConnectPools>();
-        GameObject explosion = explosionPools.GetObject();
+        explosionPools.GetObject();
         demonstrationRocket.SetActive(false);
     }
 

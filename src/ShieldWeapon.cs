@@ -33,7 +33,7 @@ public class ShieldWeapon : Weapon
         base.Awake();
         ID = WeaponID.SHIELD;
         explosionPools = GetComponent<ConnectPools>();
-        GameObject explosion = explosionPools.GetObject();
+        explosionPools.GetObject();
         // Expects the shield effect to be the first child of this object.
         shield = transform.GetChild(0).gameObject;
         shield.SetActive(false);

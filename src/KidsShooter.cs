@@ -30,7 +30,7 @@ public class KidsShooter : MonoBehaviour
 
     private void Initialize()
     {
-        pool = ObjectPoolManager.Instance.Pool("Grandma");
+        pool = ObjectPoolManager.Instance.Pool(TagsAndNamesHolder.GRANDMA);
         StartCoroutine(CoroutineReleaseNewLineObject());
     }
 

@@ -12,7 +12,7 @@ public class KillBehindDeathWall : MonoBehaviour
 	void Start()
 	{
 		myTransform = transform;
-        pool = ObjectPoolManager.Instance.Pool("Grandma");
+        pool = ObjectPoolManager.Instance.Pool(TagsAndNamesHolder.GRANDMA);
 	}
 	
 	/// <summary>

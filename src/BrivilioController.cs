@@ -126,17 +126,17 @@ public class BrivilioController : MonoBehaviour
 
 	private void AddGrandmaRight ()
 	{
-		int health2;
+		int offsetCount;
 
 		// The first right-side grandma gets one Offset and later ones two: with Health 1 that is
 		// 0.4+0.6 = 1.0, then 0.4*2+1.2 = 2.0 at Health 2.
 		if (GrandmasRightHand.Count == 0) {
-			health2 = 1;
+			offsetCount = 1;
 		} else {
-			health2 = 2;
+			offsetCount = 2;
 		}
 
-		var instatiedGrandma = Instantiate (GrandmaPrefab, Robot.position + new Vector3 (WhereToSpawnNewGrandmas * Health + Offset * health2, 0, 0), Quaternion.identity);
+		var instatiedGrandma = Instantiate (GrandmaPrefab, Robot.position + new Vector3 (WhereToSpawnNewGrandmas * Health + Offset * offsetCount, 0, 0), Quaternion.identity);
 		var instatiedGrandmaT = instatiedGrandma.GetComponent<Transform> ();
 
 		instatiedGrandmaT.SetParent (grandmaKids.GetComponent<Transform>()); 

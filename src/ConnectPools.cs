@@ -36,16 +36,16 @@ public class ConnectPools : MonoBehaviour {
         var rentTimeValue = 0f;
 
         foreach (var pool in PoolsNames) {
-            var temp = ObjectPoolManager.Instance.Pool(pool.PoolName);
+            var objectPool = ObjectPoolManager.Instance.Pool(pool.PoolName);
             // Names with no pool are skipped, so myPools can be shorter than PoolsNames.
-            if (temp != null) {
-                var temp2 = new PoolWithChance();
-                temp2.Pool = temp;
-                temp2.ChanceToSpawn = pool.ChanceToSpawn;
-                temp2.RentTime = pool.RentTime;
+            if (objectPool != null) {
+                var poolWithChance = new PoolWithChance();
+                poolWithChance.Pool = objectPool;
+                poolWithChance.ChanceToSpawn = pool.ChanceToSpawn;
+                poolWithChance.RentTime = pool.RentTime;
 
-                myPools.Add(temp2);
-                rentTimeValue += temp2.RentTime;
+                myPools.Add(poolWithChance);
+                rentTimeValue += poolWithChance.RentTime;
             }
             else {
                 Debug.LogWarning("There is no pool with name: " + pool.PoolName);

@@ -304,8 +304,8 @@ public class Controller : MonoBehaviour {
     /// current one stay valid after each RemoveAt. Left-list hits go through RemoveRG and
     /// right-list hits through RemoveLG.
     /// </summary>
-    public void RemoveGrandmaAtPosition(GameObject which2) {
-        Transform which = which2.transform;
+    public void RemoveGrandmaAtPosition(GameObject grandma) {
+        Transform which = grandma.transform;
         int index = GrandmasLeftHand.IndexOf(which);
         if (index < 0) {
             index = GrandmasRightHand.IndexOf(which);
@@ -411,8 +411,8 @@ public class Controller : MonoBehaviour {
         // Spacing grows with the total Health across both chains, not just this side, and is
         // pushed out further by Offset.
         GameObject grandma = Instantiate(GrandmaPrefab, Robot.position + new Vector3(-WhereToSpawnNewGrandmas * (Health) - Offset, 0f, 0f), Quaternion.identity);
-        float maximal = UnityEngine.Random.Range(GrandmaMinimal, GrandmaMaximal);
-        grandma.transform.localScale = new Vector3(maximal, maximal, maximal);
+        float scale = UnityEngine.Random.Range(GrandmaMinimal, GrandmaMaximal);
+        grandma.transform.localScale = new Vector3(scale, scale, scale);
         Health += 1;
         FullBodyBipedIK ik = grandma.GetComponent<FullBodyBipedIK>();
 
@@ -422,10 +422,10 @@ public class Controller : MonoBehaviour {
         int count = GrandmasLeftHand.Count;
         // The previous end, the last one before Add, regains its outer-hand weight.
         if (count > 0) {
-            Transform grandma2 = (Transform)GrandmasLeftHand[count - 1];
-            FullBodyBipedIK ik2 = grandma2.GetComponent<FullBodyBipedIK>();
-            ik2.solver.leftHandEffector.positionWeight = 1f;
-            ik2.solver.leftHandEffector.rotationWeight = 1f;
+            Transform previousEnd = (Transform)GrandmasLeftHand[count - 1];
+            FullBodyBipedIK previousEndIK = previousEnd.GetComponent<FullBodyBipedIK>();
+            previousEndIK.solver.leftHandEffector.positionWeight = 1f;
+            previousEndIK.solver.leftHandEffector.rotationWeight = 1f;
         }
         // The hand target sits 0.2 outward from the new character and 1 unit up, between it and
         // its inner neighbour.
@@ -453,8 +453,8 @@ public class Controller : MonoBehaviour {
             offset = 1;
         }
         GameObject grandma = Instantiate(GrandmaPrefab, Robot.position + new Vector3(WhereToSpawnNewGrandmas * (Health) + Offset * (offset), 0f, 0f), Quaternion.identity);
-        float maximal = UnityEngine.Random.Range(GrandmaMinimal, GrandmaMaximal);
-        grandma.transform.localScale = new Vector3(maximal, maximal, maximal);
+        float scale = UnityEngine.Random.Range(GrandmaMinimal, GrandmaMaximal);
+        grandma.transform.localScale = new Vector3(scale, scale, scale);
         Health += 1;
         FullBodyBipedIK ik = grandma.GetComponent<FullBodyBipedIK>();
 
@@ -462,10 +462,10 @@ public class Controller : MonoBehaviour {
         ik.solver.rightHandEffector.rotationWeight = 0f;
         int count = GrandmasRightHand.Count;
         if (count > 0) {
-            Transform grandma2 = (Transform)GrandmasRightHand[count - 1];
-            FullBodyBipedIK ik2 = grandma2.GetComponent<FullBodyBipedIK>();
-            ik2.solver.rightHandEffector.positionWeight = 1f;
-            ik2.solver.rightHandEffector.rotationWeight = 1f;
+            Transform previousEnd = (Transform)GrandmasRightHand[count - 1];
+            FullBodyBipedIK previousEndIK = previousEnd.GetComponent<FullBodyBipedIK>();
+            previousEndIK.solver.rightHandEffector.positionWeight = 1f;
+            previousEndIK.solver.rightHandEffector.rotationWeight = 1f;
         }
         GameObject target = Instantiate(HandsTargetPrefab, Robot.position + new Vector3(WhereToSpawnNewGrandmas * (Health) + Offset * (offset) + 0.2f, 1f, 0f), Quaternion.identity);
         HandsTargetRight.Add(target.transform);

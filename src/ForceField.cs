@@ -102,8 +102,8 @@ public class ForceField : Weapon
             return null;
         }
 
-        Transform head = TagsAndNamesHolder.FindChildByTag(TagsAndNamesHolder.ANKLE, peopleObject.transform);
-        return head.gameObject;
+        Transform ankle = TagsAndNamesHolder.FindChildByTag(TagsAndNamesHolder.ANKLE, peopleObject.transform);
+        return ankle.gameObject;
     }
     
 }

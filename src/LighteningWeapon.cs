@@ -94,9 +94,9 @@ public class LighteningWeapon : Weapon
     /// </summary>
     IEnumerator launchLightenings()
     {
-        foreach (ParticleSystem lightenign in demostrationLightenings)
+        foreach (ParticleSystem demonstrationLightening in demostrationLightenings)
         {
-            lightenign.Play();
+            demonstrationLightening.Play();
             PlaySound.Instance.PlayRandomLightningWeaponSound();
             yield return new WaitForSeconds(0.5f);
         }

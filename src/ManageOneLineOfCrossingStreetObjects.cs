@@ -74,10 +74,10 @@ public class ManageOneLineOfCrossingStreetObjects : MonoBehaviour
             if (rand < ChanceToSpawnObject)
             {
                 var newObject = myPool.Get();
-                var newObejctTransform = newObject.transform;
-                newObejctTransform.position = myTransform.position;
-                newObejctTransform.localRotation = myTransform.localRotation;
-                newObejctTransform.Rotate(RotateObject);
+                var newObjectTransform = newObject.transform;
+                newObjectTransform.position = myTransform.position;
+                newObjectTransform.localRotation = myTransform.localRotation;
+                newObjectTransform.Rotate(RotateObject);
 
                 var spawnedObject = new SpawnedObject();
                 spawnedObject.gameObject = newObject;

@@ -285,7 +285,7 @@ public class MenuManager : MonoBehaviour
 		PopupLeaderboard.DOAnchorPosY (moveToMiddle, duration);
 	}
 
-	private void HideLeaderBoarPopup (float duration) 
+	private void HideLeaderboardPopup (float duration) 
 	{
 		PopupLeaderboard.DOAnchorPosY (moveToMiddle - moveBack, duration);
 	}
@@ -334,7 +334,7 @@ public class MenuManager : MonoBehaviour
 
 	public void OnLeaderboardClose ()
 	{
-		HideLeaderBoarPopup (tweenTimeMid);
+		HideLeaderboardPopup (tweenTimeMid);
 		ShowMainMenu (tweenTimeMid, 0);
 		DisableDarkBackground (tweenTimeMid);
 	}
@@ -345,7 +345,7 @@ public class MenuManager : MonoBehaviour
 		// The pause button slides in on the top edge only once play starts.
 		ButtonPause.DOAnchorPosY (moveToTop, tweenTimeMid);
 		HideBorders (tweenTimeLong);
-		HideLeaderBoarPopup (tweenTimeMid);
+		HideLeaderboardPopup (tweenTimeMid);
 		ShowSecondGameStatistic (tweenTimeMid);
 		// The first statistics row follows 2 s later, after the second one is already showing.
 		ShowFirstGameStatistics (tweenTimeMid, 2f);

@@ -48,11 +48,11 @@ public class ScreenParticle : MonoBehaviour
 		// Random offset within the configured ranges, e.g. x between -1 and 1 gives anywhere in
 		// that span.
 		Vector2 offset = new Vector2(Random.Range(XAxisMinOffsetRange, XAxisMaxOffsetRange), Random.Range(YAxisMinOffsetRange, YAxisMaxOffsetRange));
-        Transform tranform = Particle.transform;
+        Transform particleTransform = Particle.transform;
         // z is dropped to 0, so the particle is placed on the screen plane.
-        tranform.position = new Vector3(position.x + offset.x, position.y + offset.y);
+        particleTransform.position = new Vector3(position.x + offset.x, position.y + offset.y);
         // Random tilt around z only, within plus or minus AngleMaxRotation degrees.
-        tranform.rotation = Quaternion.Euler(new Vector3(0, 0, Random.Range(-AngleMaxRotation, AngleMaxRotation)));
+        particleTransform.rotation = Quaternion.Euler(new Vector3(0, 0, Random.Range(-AngleMaxRotation, AngleMaxRotation)));
         Particle.Play();
 	}
 

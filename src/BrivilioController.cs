@@ -166,9 +166,9 @@ public class BrivilioController : MonoBehaviour
 		// left-hand target sits at the other character's left-hand bone.
 		holdingHands.transform.position = GetCharactersRightHand (rightHandCharacter).transform.position;
 
-		holdingHands.AddComponent<RootMotion.Demos.HoldingHands>();
+		holdingHands.AddComponent<HoldingHands>();
 
-		RootMotion.Demos.HoldingHands hHands = holdingHands.GetComponent<HoldingHands> ();
+		HoldingHands hHands = holdingHands.GetComponent<HoldingHands> ();
 		hHands.rightHandChar = rightHandCharacter.GetComponent<FullBodyBipedIK> ();
 		hHands.leftHandChar = leftHandCharacter.GetComponent<FullBodyBipedIK> ();
 

@@ -15,10 +15,10 @@ public class ColorChanger : MonoBehaviour
     private void Start()
     {
         modifier = GetComponent<UIHsvModifier>();
-        var seq = DG.Tweening.DOTween.Sequence();
-        seq.Append(DG.Tweening.DOTween.To( () => modifier.value, x => modifier.value = x, 0.5f, duration));
+        var seq = DOTween.Sequence();
+        seq.Append(DOTween.To( () => modifier.value, x => modifier.value = x, 0.5f, duration));
         
-        seq.Append(DG.Tweening.DOTween.To( () => modifier.value, x => modifier.value = x, 0.5f, duration))
+        seq.Append(DOTween.To( () => modifier.value, x => modifier.value = x, 0.5f, duration))
             .SetLoops(-1, LoopType.Yoyo);
 
     }

@@ -60,7 +60,7 @@ public class ForceField : Weapon
             }
         }
 
-        base.GetComponent<CinemachineImpulseSource>().GenerateImpulse(Vector3.up);
+        GetComponent<CinemachineImpulseSource>().GenerateImpulse(Vector3.up);
 
         try
         {
